@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework;
 
 namespace IxmeLio
 {
@@ -118,6 +119,14 @@ namespace IxmeLio
                 deck[i] = temp;
             }
 
+        }
+
+        /// <summary>
+        /// The size-by-size square whose top-left corner is at the given point.
+        /// </summary>
+        public static Rectangle SafeSquare(int x, int y, int size)
+        {
+            return new Rectangle(x, y, size, size);
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Carries the outcome of a save, load or delete to the completion handlers: the exception, which
- * is null on success, and the state object the caller supplied.
+ * is null on success, and the state object the caller supplied. The file-exists and get-files
+ * handlers name the two argument types after it, whose members nothing reads.
  */
 using System;
 
@@ -36,5 +37,19 @@ namespace EasyStorage
             Error = error;
             UserState = userState;
         }
+    }
+
+    /// <summary>
+    /// Event data named by FileExistsCompletedEventHandler.
+    /// </summary>
+    public struct FileExistsCompletedEventArgs
+    {
+    }
+
+    /// <summary>
+    /// Event data named by GetFilesCompletedEventHandler.
+    /// </summary>
+    public struct GetFilesCompletedEventArgs
+    {
     }
 }

@@ -246,7 +246,7 @@ namespace IxmeLio.Gravitas
          {
             if (Ship.ArenaState == ShipArenaState.Aiming)
             {
-               if (currentResult == ShotResult.HitShip && Arena.GameArena.GameMode == GameMode.Standard)
+               if (currentResult == ShotResult.HitShip && Arena.GameArena.GameMode == GameMode.Battle)
                {
                   if (WarpCount >= 4 && (rand.Next(15) + WarpCount - 4) > 7)
                   {
@@ -325,7 +325,7 @@ namespace IxmeLio.Gravitas
             {
                best = i;
             }
-            else if (shots[i].Result == ShotResult.HitShip && Arena.GameArena.GameMode == GameMode.Standard)
+            else if (shots[i].Result == ShotResult.HitShip && Arena.GameArena.GameMode == GameMode.Battle)
             {
                best = i;
                break;

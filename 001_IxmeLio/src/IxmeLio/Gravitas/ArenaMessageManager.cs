@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using IxmeLio.Xna;
 
 namespace IxmeLio.Gravitas
 {

@@ -297,7 +297,7 @@ namespace IxmeLio.Gravitas
           }
         }
       }
-      Maths.Shuffle(ref guardedPairs);
+      MathExtra.Shuffle(ref guardedPairs);
       lastGuardedPair = 0;
     }
     public static void guardingPosition(ref Vector2 position)

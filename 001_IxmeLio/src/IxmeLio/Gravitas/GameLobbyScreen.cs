@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 
 using IxmeLio.Xna;
-using IxmeLio.Xna.Datastore;
 
 namespace IxmeLio.Gravitas
 {

@@ -189,7 +189,7 @@ namespace IxmeLio.Gravitas
 
         protected void checkValidOptions(int direction)
         {
-            if (GravitasGame.PlayerManager.Players.Count <= 1 && Arena.GameArena.GameMode == GameMode.Standard && this.aiPlayersSelection < 1)
+            if (GravitasGame.PlayerManager.Players.Count <= 1 && Arena.GameArena.GameMode == GameMode.Battle && this.aiPlayersSelection < 1)
             {
                 if (direction == -1)
                 {

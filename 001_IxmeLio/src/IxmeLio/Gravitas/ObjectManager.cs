@@ -290,9 +290,9 @@ namespace IxmeLio.Gravitas
                 ViewTargetUpdateImmediately = false;
                 return;
             }
-            Maths.StepToward(ref this.Zoom, TargetZoom, 0.1f);
-            Maths.StepToward(ref this.Center.X, TargetCenter.X, 10);
-            Maths.StepToward(ref this.Center.Y, TargetCenter.Y, 10);
+            MathExtra.StepToward(ref this.Zoom, TargetZoom, 0.1f);
+            MathExtra.StepToward(ref this.Center.X, TargetCenter.X, 10);
+            MathExtra.StepToward(ref this.Center.Y, TargetCenter.Y, 10);
         }
 
         public void Draw(Arena arena)
@@ -304,7 +304,7 @@ namespace IxmeLio.Gravitas
             Microsoft.Xna.Framework.Matrix.Multiply(ref this.drawMatrix, ref temp, out this.drawMatrix);
             Microsoft.Xna.Framework.Matrix.CreateTranslation(arena.ArenaSettings.FullBounds.X + (arena.ArenaSettings.FullBounds.Width / 2), arena.ArenaSettings.FullBounds.Y + (arena.ArenaSettings.FullBounds.Height / 2), 0f, out temp);
             Microsoft.Xna.Framework.Matrix.Multiply(ref this.drawMatrix, ref temp, out this.drawMatrix);
-            SilverSpriteCompatibility.BeginSimpleWithAlpha(spriteBatch, SpriteSortMode.Immediate, this.drawMatrix);
+            spriteBatch.BeginSimpleWithAlpha(SpriteSortMode.Immediate, this.drawMatrix);
             //draw points behind everything else..
             Points.Draw(spriteBatch);
             for (i = 0; i < this.Planets.Capacity; i++)

@@ -4,11 +4,9 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Content;
-using IxmeLio.Xna.Devices;
 
 using System.Text;
 using IxmeLio.Xna;
-using IxmeLio.Xna.Datastore;
 
 namespace IxmeLio.Gravitas
 {
@@ -130,7 +128,7 @@ namespace IxmeLio.Gravitas
 			
 			for(int i = 0; i < GravitasGame.ObjectManager.AIPlayers.Capacity; i++)
 			{
-				if(GravitasGame.ObjectManager.AIPlayers.Items[i].PoolState == PoolState.Alive
+				if(GravitasGame.ObjectManager.AIPlayers.Items[i].PoolState == PoolState.Active
 				   && GravitasGame.ObjectManager.AIPlayers.Items[i].Color == Player.Colors[color])
 				{
 					return true;

@@ -463,7 +463,7 @@ namespace IxmeLio.Gravitas {
                 this.hud.HintStrings[0], Color.LightGray, hintsJustification);
 
             spriteBatch.Draw(this.hud.HintGraphics[0],
-                Maths.SafeSquare(hints.X + 6 + 1 + slide, hintsTextY + 1,
+                MathExtra.SafeSquare(hints.X + 6 + 1 + slide, hintsTextY + 1,
                 Math.Abs(PlayerHud.HudDetails.LineHeight)),
                 Color.White);
 
@@ -474,7 +474,7 @@ namespace IxmeLio.Gravitas {
                     this.hud.HintStrings[1], Color.LightGray, hintsJustification);
 
                 spriteBatch.Draw(this.hud.HintGraphics[1],
-                    Maths.SafeSquare(
+                    MathExtra.SafeSquare(
                     hints.X + ((2 * hints.Width) / 5) + 6 + 1+ slide, hintsTextY + 1,
                     Math.Abs(PlayerHud.HudDetails.LineHeight)),
                     Color.White);
@@ -486,7 +486,7 @@ namespace IxmeLio.Gravitas {
                     hints.X + 6 + Math.Abs(HudDetails.LineHeight) + (2*PlayerHud.HudDetails.Padding) + slide, hintsTextY + Math.Abs(HudDetails.LineHeight),
                     this.hud.HintStrings[2], Color.LightGray, hintsJustification);
                 spriteBatch.Draw(this.hud.HintGraphics[2],
-                    Maths.SafeSquare(hints.X + 6 + 1 + slide, hintsTextY + Math.Abs(HudDetails.LineHeight) + 1,
+                    MathExtra.SafeSquare(hints.X + 6 + 1 + slide, hintsTextY + Math.Abs(HudDetails.LineHeight) + 1,
                     Math.Abs(PlayerHud.HudDetails.LineHeight)),
                     Color.White);
             }
@@ -497,7 +497,7 @@ namespace IxmeLio.Gravitas {
                     hints.X + 6 + ((2 * hints.Width) / 5) + Math.Abs(HudDetails.LineHeight) + (2*PlayerHud.HudDetails.Padding) + slide, hintsTextY + Math.Abs(HudDetails.LineHeight),
                     this.hud.HintStrings[3], Color.LightGray, hintsJustification);
                 spriteBatch.Draw(this.hud.HintGraphics[3],
-                    Maths.SafeSquare(
+                    MathExtra.SafeSquare(
                     hints.X + ((2 * hints.Width) / 5) + 6 + 1 + slide, hintsTextY + Math.Abs(HudDetails.LineHeight) + 1,
                     Math.Abs(PlayerHud.HudDetails.LineHeight)), 
                     Color.White);

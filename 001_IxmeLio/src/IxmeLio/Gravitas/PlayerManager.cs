@@ -69,7 +69,7 @@ namespace IxmeLio.Gravitas
             toRemove.Clear();
         }
 
-        public void Update(bool noStorageDevice)
+        public void Update(bool noStorageDevice = false)
         {
             // While the Guide overlay is shown nothing is processed, including queued removals and
             // input.

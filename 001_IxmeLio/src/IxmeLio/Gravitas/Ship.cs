@@ -170,9 +170,9 @@ namespace IxmeLio.Gravitas
                         // The AI ship turns toward AITargetRotation with a step of elapsed*2 and
                         // moves Power toward AITargetPower with a step of elapsed, so AI aim
                         // changes gradually over several frames.
-                        Maths.WrapAngleWithinPI(ref this.Rotation);
-                        Maths.StepTowardAngle(ref this.Rotation, this.AITargetRotation, elapsed * 2);
-                        Maths.StepToward(ref this.Power, this.AITargetPower, elapsed);
+                        MathExtra.WrapAngleWithinPI(ref this.Rotation);
+                        MathExtra.StepTowardAngle(ref this.Rotation, this.AITargetRotation, elapsed * 2);
+                        MathExtra.StepToward(ref this.Power, this.AITargetPower, elapsed);
                     }
                     else
                     {
@@ -180,8 +180,8 @@ namespace IxmeLio.Gravitas
                         // times the AI's, but only while a target is set.
                         if (!float.IsNaN(this.TargetRotation))
                         {
-                            Maths.WrapAngleWithinPI(ref this.Rotation);
-                            Maths.StepTowardAngle(ref this.Rotation, this.TargetRotation, elapsed * 6f);
+                            MathExtra.WrapAngleWithinPI(ref this.Rotation);
+                            MathExtra.StepTowardAngle(ref this.Rotation, this.TargetRotation, elapsed * 6f);
                         }
                     
 
@@ -322,11 +322,11 @@ namespace IxmeLio.Gravitas
                 this.decal.Rotation = this.Rotation;
 
                 ((GameSprite)this.sprite).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.glow).WorldPosition = this.WorldPosition - ((Vector2.UnitX * 4).Rotate(this.Rotation));
+                ((GameSprite)this.glow).WorldPosition = this.WorldPosition - Vector2.Rotate(Vector2.UnitX * 4, this.Rotation);
                 ((GameSprite)this.decal).WorldPosition = this.WorldPosition;
                 ((GameSprite)this.explosion).WorldPosition = this.WorldPosition;
                 ((GameSprite)this.shockwave).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.aim).WorldPosition = this.WorldPosition + ((Vector2.UnitX * AimLineSize * 1.5f).Rotate(this.Rotation));
+                ((GameSprite)this.aim).WorldPosition = this.WorldPosition + Vector2.Rotate(Vector2.UnitX * AimLineSize * 1.5f, this.Rotation);
 
                 this.triggerAimUpdate();
             }

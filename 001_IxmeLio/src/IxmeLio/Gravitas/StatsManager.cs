@@ -137,6 +137,11 @@ namespace IxmeLio.Gravitas
 
         public void Update()
         {
+            if (this.CurrentAction == null && this.Pending.Count > 0)
+            {
+                this.CurrentAction = this.Pending.Dequeue();
+                this.CurrentAction();
+            }
         }
 
         public void CheckLoadAllPlayers()
@@ -242,7 +247,7 @@ namespace IxmeLio.Gravitas
             Player owner = torpedo.OwnerPlayer as Player;
             if (owner != null)
             {
-                if (planet.PlanetType == PlanetType.Earth || planet.PlanetType == PlanetType.Earth2)
+                if (planet.PlanetType == PlanetType.Earth1 || planet.PlanetType == PlanetType.Earth2)
                 {
                     int points = (int)(planet.Radius * planet.Radius / 600f);
                     FreshData[owner].MillionsKilled += points;

@@ -1,0 +1,42 @@
+/*
+ * A stand-in game run after the real one fails: a window showing the exception's text until it
+ * is closed.
+ */
+namespace IxmeLio.Xna
+{
+    using System;
+    using Microsoft.Xna.Framework;
+    using Microsoft.Xna.Framework.Graphics;
+
+    public class CrashDebugGame : Game
+    {
+        protected Exception exception;
+        protected string fontAsset;
+        protected SpriteBatch spriteBatch;
+        protected SpriteFont font;
+
+        public CrashDebugGame(Exception exception, string contentRoot, string fontAsset)
+        {
+            this.exception = exception;
+            this.fontAsset = fontAsset;
+            new GraphicsDeviceManager(this);
+            this.Content.RootDirectory = contentRoot;
+        }
+
+        protected override void LoadContent()
+        {
+            this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
+            this.font = this.Content.Load<SpriteFont>(this.fontAsset);
+            // Characters the font lacks draw as '?' instead of throwing.
+            this.font.DefaultCharacter ??= '?';
+        }
+
+        protected override void Draw(GameTime gameTime)
+        {
+            this.GraphicsDevice.Clear(Color.Black);
+            this.spriteBatch.Begin();
+            this.spriteBatch.DrawString(this.font, this.exception.ToString(), new Vector2(10, 10), Color.White);
+            this.spriteBatch.End();
+        }
+    }
+}
