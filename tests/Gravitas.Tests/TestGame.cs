@@ -33,6 +33,7 @@ namespace IxmeLio.Gravitas.Tests
         static TimeSpan total;
 
         static Thread thread;
+        public static readonly string StorageRoot = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gravitas-tests-" + Environment.ProcessId);
 
         /// <summary>Runs the action on the game's thread and rethrows what it throws.</summary>
         public static void Run(Action action)
@@ -44,6 +45,9 @@ namespace IxmeLio.Gravitas.Tests
                     thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
                     thread.IsBackground = true;
                     thread.Start();
+                    // The settings: a gamer signed in on pad One, and saves in a folder of the run's own.
+                    Environment.SetEnvironmentVariable("GRAVITAS_GAMERTAGS", "Tester");
+                    Environment.SetEnvironmentVariable("GRAVITAS_STORAGE_ROOT", StorageRoot);
                     Run(() =>
                     {
                         Game = new GravitasGame();

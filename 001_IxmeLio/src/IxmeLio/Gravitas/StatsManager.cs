@@ -170,7 +170,7 @@ namespace IxmeLio.Gravitas
             {
                 if (b == null)
                     this.FreshData[a].VsAIKills++;
-                else if (!b.SignedIn)
+                else if (!b.SignedIn && a != b)
                     this.FreshData[a].VsAnonymousPlayerKills++;
                 else if (a == b)
                 {

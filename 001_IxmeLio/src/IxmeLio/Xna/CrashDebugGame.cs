@@ -1,10 +1,12 @@
 /*
- * A stand-in game run after the real one fails: a window showing the exception's text until it
- * is closed.
+ * A stand-in game run after the real one fails: a window, titled with the exception's message,
+ * showing the exception's text until it is closed.
  */
 namespace IxmeLio.Xna
 {
     using System;
+    using System.Collections.Generic;
+    using System.Reflection;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
 
@@ -19,8 +21,13 @@ namespace IxmeLio.Xna
         {
             this.exception = exception;
             this.fontAsset = fontAsset;
+            // MonoGame queues the failed game's GL context to be deleted at this game's first
+            // frame, after the failed game has shut its window down, and deleting it there crashes
+            // the process; it is dropped from the queue instead.
+            ((List<IntPtr>)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             new GraphicsDeviceManager(this);
             this.Content.RootDirectory = contentRoot;
+            this.Window.Title = exception.Message;
         }
 
         protected override void LoadContent()
