@@ -16,18 +16,12 @@ namespace IxmeLio.Gravitas.Tests
         /// <summary>Joins keyboard players with 1 (and 2), readies them and starts a match.</summary>
         public static void Start(int humans, int aiPlayers, int roundLimit)
         {
-            TestGame.ToTitle();
-            TestGame.Run(() =>
-            {
-                Arena.GameArena.GameMode = GameMode.Battle;
-                TestGame.Screens.NextScreen = Screen.GameLobby;
-            });
-            TestGame.Frames(2);
+            Match.ToLobby();
             TestGame.Press(Keys.D1);
             if (humans > 1)
                 TestGame.Press(Keys.D2);
             TestGame.Press(Keys.Space, Keys.RightControl);
-            Battle.Wait(() => TestGame.Screens.Screen == Screen.MatchOptions, 10);
+            Assert.Equal(Screen.MatchOptions, TestGame.Screen);
             TestGame.Run(() =>
             {
                 Arena.GameArena.Clear();
@@ -36,16 +30,6 @@ namespace IxmeLio.Gravitas.Tests
                 TestGame.Screens.NextScreen = Screen.InGame;
             });
             TestGame.Frames(1);
-        }
-
-        /// <summary>Runs frames ten at a time, drawing once each, until the condition holds.</summary>
-        public static void Wait(Func<bool> condition, int limit, params Keys[] held)
-        {
-            for (int i = 0; !TestGame.Run(condition); i += 10)
-            {
-                Assert.True(i < limit, "condition not met in " + limit + " frames");
-                TestGame.Frames(10, held);
-            }
         }
 
         public static Ship Ship(int human)
@@ -111,7 +95,7 @@ namespace IxmeLio.Gravitas.Tests
             {
                 Battle.Duel();
                 Ship target = TestGame.Run(() => Battle.Ship(1));
-                Battle.Wait(() => Arena.GameArena.State == ArenaState.Aiming, 600);
+                TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600);
                 TestGame.Press(Keys.Space, Keys.RightControl);
                 TestGame.Frames(10);
                 // Pulled toward the planet below.
@@ -120,7 +104,7 @@ namespace IxmeLio.Gravitas.Tests
                     Torpedo torpedo = Battle.Torpedos(shooter.Ship).Single();
                     Assert.True(torpedo.Velocity.Y > 0 && torpedo.WorldPosition.Y > 0);
                 });
-                Battle.Wait(() => target.ArenaState == ShipArenaState.Exploding, 120);
+                TestGame.Until(() => target.ArenaState == ShipArenaState.Exploding, 120);
                 TestGame.Run(() =>
                 {
                     Assert.Equal(2 * round + 1, shooter.Score);
@@ -129,7 +113,7 @@ namespace IxmeLio.Gravitas.Tests
                 // One more as the last ship standing, and a new round.
                 if (round == 0)
                 {
-                    Battle.Wait(() => ArenaStatic.RoundsPlayed == 1, 900);
+                    TestGame.Until(() => ArenaStatic.RoundsPlayed == 1, 900);
                     TestGame.Run(() =>
                     {
                         Assert.Equal(2, shooter.Score);
@@ -138,7 +122,7 @@ namespace IxmeLio.Gravitas.Tests
                     });
                 }
             }
-            Battle.Wait(() => TestGame.Screens.Screen == Screen.BattleResults, 900);
+            TestGame.Until(() => TestGame.Screens.Screen == Screen.BattleResults, 900);
             Assert.Equal(4, TestGame.Run(() => shooter.Score));
         }
 
@@ -157,7 +141,7 @@ namespace IxmeLio.Gravitas.Tests
                 ai.Reset();
             });
             TestGame.Press(Keys.Space);
-            Battle.Wait(() => Battle.Torpedos(ai.Ship).Length > 0, 900);
+            TestGame.Until(() => Battle.Torpedos(ai.Ship).Length > 0, 900);
             Assert.InRange(TestGame.Run(() => MathHelper.WrapAngle(ai.Ship.Rotation)), MathHelper.PiOver4 - 0.3f, MathHelper.PiOver4 + 0.3f);
         }
     }

@@ -17,7 +17,7 @@ namespace IxmeLio.Gravitas.Tests
         {
             TestGame.ToTitle();
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.GameLobby, TestGame.Run(() => TestGame.Screens.Screen));
+            Assert.Equal(Screen.GameLobby, TestGame.Screen);
         }
 
         public static void ToOptions()
@@ -25,19 +25,14 @@ namespace IxmeLio.Gravitas.Tests
             ToLobby();
             TestGame.Press(Keys.D1);
             TestGame.Press(Keys.Space);
-            Assert.Equal(Screen.MatchOptions, TestGame.Run(() => TestGame.Screens.Screen));
+            Assert.Equal(Screen.MatchOptions, TestGame.Screen);
         }
 
         public static void Start()
         {
             ToOptions();
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.InGame, TestGame.Run(() => TestGame.Screens.Screen));
-        }
-
-        public static List<AIPlayer> AIPlayers()
-        {
-            return TestGame.Run(() => GravitasGame.ObjectManager.AIPlayers.Items.Where(a => a.PoolState == PoolState.Active).ToList());
+            Assert.Equal(Screen.InGame, TestGame.Screen);
         }
     }
 
@@ -67,7 +62,7 @@ namespace IxmeLio.Gravitas.Tests
             TestGame.Press(Keys.D1);
             TestGame.Press(Keys.Space);
             Assert.True(player().LobbyReady);
-            Assert.Equal(Screen.MatchOptions, TestGame.Run(() => TestGame.Screens.Screen));
+            Assert.Equal(Screen.MatchOptions, TestGame.Screen);
         }
 
         [Fact]
@@ -86,11 +81,11 @@ namespace IxmeLio.Gravitas.Tests
             Assert.Equal(MenuItem.MatchOptionsScreenStart, TestGame.Run(() => TestGame.Screens.SelectedItem));
             TestGame.Press(Keys.Enter);
 
-            Assert.Equal(Screen.InGame, TestGame.Run(() => TestGame.Screens.Screen));
+            Assert.Equal(Screen.InGame, TestGame.Screen);
             MatchSettings settings = TestGame.Run(() => ArenaStatic.MatchSettings);
             Assert.Equal(new[] { 0, 5, 0, 0, 3 }, new[] { settings.ScoreLimit, settings.RoundLimit, settings.TimeLimit, settings.ShotTimeLimit, settings.AIPlayers });
-            List<AIPlayer> ai = Match.AIPlayers();
-            Assert.Equal(3, ai.Count);
+            AIPlayer[] ai = TestGame.Run(() => Battle.AIPlayers());
+            Assert.Equal(3, ai.Length);
             Assert.All(ai, a => Assert.Equal(PoolState.Active, a.Ship.PoolState));
         }
 
@@ -100,7 +95,7 @@ namespace IxmeLio.Gravitas.Tests
             Match.ToLobby();
             TestGame.Press(Keys.D1);
             TestGame.Run(() => { ArenaStatic.ClearMatch(); ArenaStatic.CreateAIPlayers(5, Vector2.Zero); });
-            List<Color> colours = Match.AIPlayers().Select(a => a.Color).ToList();
+            List<Color> colours = TestGame.Run(() => Battle.AIPlayers()).Select(a => a.Color).ToList();
             colours.Add(player().Color);
             Assert.Equal(6, colours.Distinct().Count());
             TestGame.Run(() => { ArenaStatic.ClearMatch(); Arena.GameArena.Clear(); });

@@ -14,11 +14,6 @@ namespace IxmeLio.Gravitas.Tests
             return TestGame.Run(() => TestGame.Screens.SelectedItem);
         }
 
-        static Screen screen()
-        {
-            return TestGame.Run(() => TestGame.Screens.Screen);
-        }
-
         [Fact]
         public void TitleMenuCyclesAndOpensTheSelectedScreen()
         {
@@ -37,16 +32,16 @@ namespace IxmeLio.Gravitas.Tests
             }
 
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.GameLobby, screen());
+            Assert.Equal(Screen.GameLobby, TestGame.Screen);
             TestGame.ToTitle();
             TestGame.Press(Keys.S);
             TestGame.Press(Keys.Space);
-            Assert.Equal(Screen.Tutorial, screen());
+            Assert.Equal(Screen.Tutorial, TestGame.Screen);
             TestGame.ToTitle();
             TestGame.Press(Keys.Up);
             TestGame.Press(Keys.Up);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.About, screen());
+            Assert.Equal(Screen.About, TestGame.Screen);
         }
 
         [Fact]
@@ -55,9 +50,9 @@ namespace IxmeLio.Gravitas.Tests
             TestGame.ToTitle();
             TestGame.Run(() => { TestGame.Screens.NextScreen = Screen.About; });
             TestGame.Frames(2);
-            Assert.Equal(Screen.About, screen());
+            Assert.Equal(Screen.About, TestGame.Screen);
             TestGame.Press(Keys.Escape);
-            Assert.Equal(Screen.Title, screen());
+            Assert.Equal(Screen.Title, TestGame.Screen);
         }
 
         [Fact]
@@ -65,13 +60,13 @@ namespace IxmeLio.Gravitas.Tests
         {
             Match.Start();
             TestGame.Press(Keys.Escape);
-            Assert.Equal(Screen.Pause, screen());
+            Assert.Equal(Screen.Pause, TestGame.Screen);
             TestGame.Press(Keys.Escape);
-            Assert.Equal(Screen.InGame, screen());
+            Assert.Equal(Screen.InGame, TestGame.Screen);
             Assert.Equal(ArenaState.Aiming, TestGame.Run(() => Arena.GameArena.State));
             TestGame.Press(Keys.Escape);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.BattleResults, screen());
+            Assert.Equal(Screen.BattleResults, TestGame.Screen);
         }
     }
 }

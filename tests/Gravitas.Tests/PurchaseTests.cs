@@ -9,32 +9,27 @@ namespace IxmeLio.Gravitas.Tests
     [Collection("Game")]
     public class PurchaseTests
     {
-        static Screen screen()
-        {
-            return TestGame.Run(() => TestGame.Screens.Screen);
-        }
-
         [Fact]
         public void PurchaseFollowsTheStatsBuyStaysInTrialContinueReturns()
         {
             Match.Start();
             TestGame.Press(Keys.Escape);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.BattleResults, screen());
+            Assert.Equal(Screen.BattleResults, TestGame.Screen);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.Stats, screen());
+            Assert.Equal(Screen.Stats, TestGame.Screen);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.Purchase, screen());
+            Assert.Equal(Screen.Purchase, TestGame.Screen);
 
             TestGame.Press(Keys.Up);
             Assert.Equal(MenuItem.PurchaseScreenBuy, TestGame.Run(() => TestGame.Screens.SelectedItem));
             TestGame.Press(Keys.Enter);
             Assert.True(TestGame.Run(() => TestGame.Game.IsTrialMode()));
-            Assert.Equal(Screen.Purchase, screen());
+            Assert.Equal(Screen.Purchase, TestGame.Screen);
 
             TestGame.Press(Keys.Down);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.Title, screen());
+            Assert.Equal(Screen.Title, TestGame.Screen);
         }
     }
 }

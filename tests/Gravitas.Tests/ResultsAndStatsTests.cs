@@ -42,18 +42,18 @@ namespace IxmeLio.Gravitas.Tests
             // Round one: a warp, then a kill; round two: a shot at no power, a suicide. Ship 1
             // fires into the planet ahead of it each turn.
             Battle.Duel();
-            Battle.Wait(() => Arena.GameArena.State == ArenaState.Aiming, 600);
+            TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600);
             TestGame.Press(Keys.E, Keys.RightControl);
-            Battle.Wait(() => Arena.GameArena.State == ArenaState.Aiming, 600, Keys.F);
+            TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600, Keys.F);
             Battle.Duel();
             TestGame.Press(Keys.Space, Keys.RightControl);
-            Battle.Wait(() => ArenaStatic.RoundsPlayed == 1, 900, Keys.F);
+            TestGame.Until(() => ArenaStatic.RoundsPlayed == 1, 900, Keys.F);
             Battle.Duel();
             TestGame.Frames(100, Keys.S);
             TestGame.Frames(1);
-            Battle.Wait(() => Arena.GameArena.State == ArenaState.Aiming, 600);
+            TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600);
             TestGame.Press(Keys.Space, Keys.RightControl);
-            Battle.Wait(() => TestGame.Screens.Screen == Screen.BattleResults, 900, Keys.F);
+            TestGame.Until(() => TestGame.Screens.Screen == Screen.BattleResults, 900, Keys.F);
             TestGame.Press(Keys.Enter);
             TestGame.Frames(2);
             TestGame.Run(() =>

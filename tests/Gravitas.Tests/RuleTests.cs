@@ -25,7 +25,7 @@ namespace IxmeLio.Gravitas.Tests
             int fired = 0;
             for (int turn = 0; turn < 11; turn++)
             {
-                Battle.Wait(() => Arena.GameArena.State == ArenaState.Aiming, 600, Keys.F);
+                TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600, Keys.F);
                 TestGame.Press(Keys.Space, Keys.RightControl);
                 fired += TestGame.Run(() => Battle.Torpedos(Battle.Ship(0)).Length + Battle.Torpedos(Battle.Ship(1)).Length);
             }

@@ -25,6 +25,7 @@ namespace IxmeLio.Gravitas.Tests
     {
         public static GravitasGame Game;
         public static ScreenManager Screens { get { return GravitasGame.ScreenManager; } }
+        public static Screen Screen { get { return Run(() => Screens.Screen); } }
 
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -108,16 +109,14 @@ namespace IxmeLio.Gravitas.Tests
             Frames(1);
         }
 
-        /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
-        public static void Until(Func<bool> condition, int limit = 3600, params Keys[] held)
+        /// <summary>Runs frames ten at a time until the condition holds, failing past the limit.</summary>
+        public static void Until(Func<bool> condition, int limit, params Keys[] held)
         {
-            for (int i = 0; i < limit; i++)
+            for (int i = 0; !Run(condition); i += 10)
             {
-                if (Run(condition))
-                    return;
-                Frames(1, held);
+                Assert.True(i < limit, "condition not met in " + limit + " frames");
+                Frames(10, held);
             }
-            Assert.Fail("condition not met in " + limit + " frames");
         }
 
         /// <summary>Takes the game back to the title screen with nobody joined.</summary>
@@ -131,7 +130,7 @@ namespace IxmeLio.Gravitas.Tests
                 Screens.NextScreen = Screen.Title;
             });
             Frames(2);
-            Assert.Equal(Screen.Title, Run(() => Screens.Screen));
+            Assert.Equal(Screen.Title, Screen);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace IxmeLio.Gravitas.Tests
             Assert.Equal(steps[3], step());
             TestGame.Press(Keys.Enter);
             TestGame.Press(Keys.Enter);
-            Assert.Equal(Screen.Title, TestGame.Run(() => TestGame.Screens.Screen));
+            Assert.Equal(Screen.Title, TestGame.Screen);
         }
     }
 }

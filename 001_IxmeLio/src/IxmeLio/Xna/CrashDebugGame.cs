@@ -34,8 +34,6 @@ namespace IxmeLio.Xna
         {
             this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
             this.font = this.Content.Load<SpriteFont>(this.fontAsset);
-            // Characters the font lacks draw as '?' instead of throwing.
-            this.font.DefaultCharacter ??= '?';
         }
 
         protected override void Draw(GameTime gameTime)

@@ -1,6 +1,6 @@
 /*
  * Drawing and layout helpers: justified text, numbers drawn without new strings, word wrap, a
- * sprite batch start with alpha blending, vector rotation and centred rectangles.
+ * sprite batch start with alpha blending and centred rectangles.
  */
 namespace IxmeLio.Xna
 {
