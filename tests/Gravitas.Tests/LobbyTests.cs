@@ -47,6 +47,13 @@ namespace IxmeLio.Gravitas.Tests
         [Fact]
         public void KeyboardPlayerJoinsChangesColourLeavesAndReadies()
         {
+            // Each visit takes four of the twenty ships: going back must give them back.
+            for (int visit = 0; visit < 6; visit++)
+            {
+                Match.ToLobby();
+                TestGame.Press(Keys.Escape);
+                Assert.Equal(Screen.Title, TestGame.Screen);
+            }
             Match.ToLobby();
             TestGame.Press(Keys.D1);
             Player joined = player();

@@ -76,6 +76,10 @@ namespace IxmeLio.Gravitas
 			{
 				if(screenManager.MenuBack())
 				{
+					for(int i = 0; i < ships.Length; i++)
+					{
+						GravitasGame.ObjectManager.Ships.Release(ships[i]);
+					}
 					screenManager.NextScreen = Screen.Title;
 				}
 			}
