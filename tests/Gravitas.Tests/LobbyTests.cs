@@ -44,10 +44,17 @@ namespace IxmeLio.Gravitas.Tests
             return TestGame.Run(() => GravitasGame.PlayerManager.Players.Cast<Player>().SingleOrDefault());
         }
 
+        /// <summary>Whether a lobby ship is drawn in this colour.</summary>
+        static bool lobbyShipIn(Color colour)
+        {
+            return TestGame.Run(() => GravitasGame.ObjectManager.Ships.Items.Any(s =>
+                s.PoolState == PoolState.Alive && s.ArenaState == ShipArenaState.Menu && s.Color == colour));
+        }
+
         [Fact]
         public void KeyboardPlayerJoinsChangesColourLeavesAndReadies()
         {
-            // Each visit takes four of the twenty ships: going back must give them back.
+            // Each visit takes six of the twenty ships: going back must give them back.
             for (int visit = 0; visit < 6; visit++)
             {
                 Match.ToLobby();
@@ -59,8 +66,10 @@ namespace IxmeLio.Gravitas.Tests
             Player joined = player();
             Assert.True(joined.IsKeyboard && joined.InGame);
             Color before = joined.Color;
+            Assert.True(lobbyShipIn(before));
             TestGame.Press(Keys.D);
             Assert.NotEqual(before, joined.Color);
+            Assert.True(lobbyShipIn(joined.Color));
 
             TestGame.Press(Keys.D1);
             Assert.Null(player());

@@ -24,7 +24,7 @@ namespace IxmeLio.Gravitas
 		
 		protected bool waitingForLoad;
 		
-		protected Ship[] ships = new Ship[4];
+		protected Ship[] ships = new Ship[6];
 		
 		public GameLobbyScreen(ScreenManager screenManager)
 		{
@@ -84,7 +84,7 @@ namespace IxmeLio.Gravitas
 				}
 			}
 			
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < ships.Length; i++)
 			{
 				ships[i].Update(elapsed);
 			}
@@ -173,7 +173,7 @@ namespace IxmeLio.Gravitas
 			
 			ScreenStyle.Default.DrawMenuHeading(spriteBatch, Strings.Battle_Mode);
 			
-			height = (height - margin*2*2) / 2;
+			height = (height - margin*2*2) / 3;
 			
 			Rectangle rectangle = Rectangle.Empty;
 			Rectangle rectangle2 = Rectangle.Empty;
@@ -182,7 +182,7 @@ namespace IxmeLio.Gravitas
 			rectangle.X = margin + padding;
 			rectangle.Y = margin + padding + /* Adjust for Heading */ 180;
 			
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < ships.Length; i++)
 			{
 				if(playerActive(i))
 				{
