@@ -96,6 +96,13 @@ namespace IxmeLio.Gravitas.Tests
                 Battle.Duel();
                 Ship target = TestGame.Run(() => Battle.Ship(1));
                 TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600);
+                if (round == 0)
+                {
+                    // A committed triple shot keeps its aim.
+                    TestGame.Press(Keys.L);
+                    TestGame.Frames(10, Keys.Left, Keys.Down);
+                    Assert.Equal(new Vector2(0, 1), TestGame.Run(() => new Vector2(target.Rotation, target.Power)));
+                }
                 TestGame.Press(Keys.Space, Keys.RightControl);
                 TestGame.Frames(10);
                 // Pulled toward the planet below.
@@ -124,6 +131,49 @@ namespace IxmeLio.Gravitas.Tests
             }
             TestGame.Until(() => TestGame.Screens.Screen == Screen.BattleResults, 900);
             Assert.Equal(4, TestGame.Run(() => shooter.Score));
+            // The next match does not end, nor save, on the last one's rounds.
+            TestGame.Run(() =>
+            {
+                ArenaStatic.StartMatch();
+                Assert.Empty(GravitasGame.StatsManager.Pending);
+            });
+        }
+
+        [Fact]
+        public void TheScoreLimitEndsTheMatchWithNoNewRound()
+        {
+            Battle.Start(2, 0, 0);
+            TestGame.Run(() => { ArenaStatic.MatchSettings.ScoreLimit = 1; });
+            Battle.Duel();
+            TestGame.Until(() => Arena.GameArena.State == ArenaState.Aiming, 600);
+            TestGame.Press(Keys.Space, Keys.RightControl);
+            TestGame.Until(() => TestGame.Screens.Screen == Screen.BattleResults, 900, Keys.F);
+            Assert.Equal(0, TestGame.Run(() => ArenaStatic.RoundsPlayed));
+        }
+
+        [Fact]
+        public void PlanetsDrawTheirAtmosphere()
+        {
+            TestGame.ToTitle();
+            TestGame.Run(() =>
+            {
+                Arena.GameArena.Clear();
+                Battle.Planets(new Vector3(0, 0, 40));
+                ObjectManager objects = GravitasGame.ObjectManager;
+                objects.Explosions.ReleaseAll();
+                objects.WarpEffects.ReleaseAll();
+                objects.Planets.Items[0].Rotation = 0;
+                objects.Planets.Items[0].Update(0);
+                objects.Zoom = 1;
+                objects.Center = Vector2.Zero;
+                GravitasGame.Instance.GraphicsDevice.Clear(Color.Black);
+                objects.Draw(Arena.GameArena);
+                // Beyond the body's radius, within the ring's.
+                Rectangle bounds = Arena.GameArena.ArenaSettings.FullBounds;
+                Color[] pixel = new Color[1];
+                GravitasGame.Instance.GraphicsDevice.GetBackBufferData(new Rectangle(bounds.X + bounds.Width / 2 + 46, bounds.Y + bounds.Height / 2, 1, 1), pixel, 0, 1);
+                Assert.Equal(Color.LightGray, pixel[0]);
+            });
         }
 
         [Fact]

@@ -60,13 +60,13 @@ namespace IxmeLio.Gravitas.Tests
             {
                 Assert.Equal(Screen.Stats, TestGame.Screens.Screen);
                 PlayerSaveData data = StatsScreen.Data[player];
-                Assert.Equal(new[] { 1, 1, 1, 3, 1 }, new[] { data.TotalKills, data.TotalDeaths, data.Suicides, data.Shots, data.Warps });
+                Assert.Equal(new[] { 1, 1, 1, 3, 1, 2 }, new[] { data.TotalKills, data.TotalDeaths, data.Suicides, data.Shots, data.Warps, data.TotalRounds });
             });
             FieldInfo scroll = typeof(StatsScreen).GetField("scrollStart", BindingFlags.NonPublic | BindingFlags.Instance);
             for (int i = 0; i < 20; i++)
                 TestGame.Press(Keys.Down);
-            // 22 rows and 3 per player, 10 in view.
-            Assert.Equal(22 + 3 * 2 - 10, TestGame.Run(() => scroll.GetValue(TestGame.Screens.StatsScreen)));
+            // 21 rows and 3 per player, 10 in view.
+            Assert.Equal(21 + 3 * 2 - 10, TestGame.Run(() => scroll.GetValue(TestGame.Screens.StatsScreen)));
             for (int i = 0; i < 20; i++)
                 TestGame.Press(Keys.Up);
             Assert.Equal(0, TestGame.Run(() => scroll.GetValue(TestGame.Screens.StatsScreen)));

@@ -1,9 +1,10 @@
 /*
- * Rules the jobs rest on: pooled torpedoes coming back for later turns, the predicted path, the
- * torpedo's hit tests and the stats ratios.
+ * Rules the jobs rest on: pooled torpedoes, ships and drones coming back for later turns, the
+ * predicted path, the torpedo's hit tests and the stats ratios.
  */
 namespace IxmeLio.Gravitas.Tests
 {
+    using System.Reflection;
     using IxmeLio.Xna;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Input;
@@ -87,6 +88,37 @@ namespace IxmeLio.Gravitas.Tests
                 Assert.Null(exploding);
                 Assert.Same(drone, hitDrone);
             });
+        }
+
+        [Fact]
+        public void PooledShipsAndDronesShowTheirShockwaveOnEveryExplosion()
+        {
+            Battle.Start(2, 0, 0);
+            TestGame.Run(() =>
+            {
+                Ship ship = GravitasGame.ObjectManager.Ships.Get();
+                Drone drone = GravitasGame.ObjectManager.Drones.Get();
+                for (int explosion = 0; explosion < 2; explosion++)
+                {
+                    ship.PoolState = drone.PoolState = PoolState.Active;
+                    ship.ArenaState = drone.ArenaState = ShipArenaState.Exploding;
+                    ship.Update(1 / 60f);
+                    drone.Update(1 / 60f);
+                    // Alpha 255 less one step.
+                    Assert.Equal(249, shockwaveAlpha(ship));
+                    Assert.Equal(249, shockwaveAlpha(drone));
+                    while (ship.ArenaState == ShipArenaState.Exploding)
+                        ship.Update(1 / 60f);
+                    while (drone.ArenaState == ShipArenaState.Exploding)
+                        drone.Update(1 / 60f);
+                }
+                Arena.GameArena.Clear();
+            });
+        }
+
+        static byte shockwaveAlpha(object exploding)
+        {
+            return ((Color)exploding.GetType().GetField("shockwaveColor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(exploding)).A;
         }
 
         static Ship addShip(float x)

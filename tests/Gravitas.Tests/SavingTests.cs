@@ -27,7 +27,7 @@ namespace IxmeLio.Gravitas.Tests
                 TestGame.Run(() =>
                 {
                     Arena.GameArena.Clear();
-                    GravitasGame.StatsManager.HistoricalData[player] = data;
+                    GravitasGame.StatsManager.FreshData[player] = data;
                     GravitasGame.StatsManager.Save();
                 });
                 Assert.False(File.Exists(file));
@@ -35,7 +35,7 @@ namespace IxmeLio.Gravitas.Tests
             }
             finally
             {
-                TestGame.Run(() => GravitasGame.StatsManager.HistoricalData.Remove(player));
+                TestGame.Run(() => GravitasGame.StatsManager.FreshData.Remove(player));
             }
             PlayerSaveData read;
             using (FileStream stream = File.OpenRead(file))

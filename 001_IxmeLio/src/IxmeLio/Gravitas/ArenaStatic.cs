@@ -133,6 +133,8 @@ namespace IxmeLio.Gravitas
       }
       GravitasGame.StatsManager.CheckLoadAllPlayers();
       CreateAIPlayers(MatchSettings.AIPlayers, position);
+      RoundsPlayed = 0;
+      MatchTime = 0f;
 
       Reset();
       RoundsPlayed = 0;
@@ -516,7 +518,7 @@ namespace IxmeLio.Gravitas
       }
       {
         var torps = GravitasGame.ObjectManager.Torpedos;
-        for (var x = 0; x < fmPool.Capacity; x++)
+        for (var x = 0; x < torps.Capacity; x++)
         {
           if (torps.Items[x].PoolState == PoolState.Active)
           {
@@ -671,6 +673,7 @@ namespace IxmeLio.Gravitas
         if (RoundsPlayed >= MatchSettings.RoundLimit)
         {
           endMatch();
+          return true;
         }
       }
       if (MatchSettings.TimeLimit > 0)
@@ -678,6 +681,7 @@ namespace IxmeLio.Gravitas
         if ((MatchTime * 1000f) > MatchSettings.TimeLimit)
         {
           endMatch();
+          return true;
         }
       }
       if (MatchSettings.ScoreLimit > 0 || MatchSettings.CombinedScoreLimit > 0)
@@ -691,6 +695,7 @@ namespace IxmeLio.Gravitas
           if (player.Score >= MatchSettings.ScoreLimit && MatchSettings.ScoreLimit > 0)
           {
             endMatch();
+            return true;
           }
         }
         for (var x = 0; x < GravitasGame.ObjectManager.AIPlayers.Capacity; x++)
@@ -704,12 +709,14 @@ namespace IxmeLio.Gravitas
             if (GravitasGame.ObjectManager.AIPlayers.Items[x].Score >= MatchSettings.ScoreLimit && MatchSettings.ScoreLimit > 0)
             {
               endMatch();
+              return true;
             }
           }
         }
         if (MatchSettings.CombinedScoreLimit > 0 && total >= MatchSettings.CombinedScoreLimit)
         {
           endMatch();
+          return true;
         }
       }
       return false;

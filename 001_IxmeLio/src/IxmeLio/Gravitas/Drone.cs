@@ -54,6 +54,8 @@ namespace IxmeLio.Gravitas
                 {
                     PoolState = PoolState.Releasing;
                     explosion.Reset(Vector2.Zero,0f);
+                    shockwaveColor = Color.White;
+                    shockwaveWidth = 32;
                     shockwave.ChangeColor(Color.White);
                     shockwave.ChangeSize(32, 32);
                     ArenaState = ShipArenaState.Inactive;

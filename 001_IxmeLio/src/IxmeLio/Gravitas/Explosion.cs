@@ -34,7 +34,7 @@ namespace IxmeLio.Gravitas
          WorldPosition = position;
          Velocity = velocity;
          sprite.Active = true;
-         sprite.Rotation = (float)(Math.PI * 2 * rand.Next());
+         sprite.Rotation = (float)(Math.PI * 2 * rand.NextDouble());
          PoolState = PoolState.Active;
       }
 

@@ -254,7 +254,7 @@ namespace IxmeLio.Gravitas
 					return true;
 				}
 			}
-			return true;
+			return false;
 		}//InitGraphicsMode
 	}//Graphics
 }//IxmeLio.Gravitas

@@ -246,8 +246,9 @@ namespace IxmeLio.Gravitas
                     break;
                 case 1:
                     {
-                        // The shadow is drawn after the body so it darkens the planet instead of
-                        // being hidden under it.
+                        // The atmosphere ring is drawn behind the body, and the shadow after the
+                        // body so it darkens the planet instead of being hidden under it.
+                        atmosphere.Draw(spriteBatch);
                         sprite.Draw(spriteBatch);
                         shadow.Draw(spriteBatch);
                     }

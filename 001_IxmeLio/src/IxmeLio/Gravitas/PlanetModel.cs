@@ -120,7 +120,6 @@ namespace IxmeLio.Gravitas
 					mesh.Draw();
 				}
 			}
-			elapsed = 0;
 		}
 
 		public void Rotate(Vector3 axis, float angle)

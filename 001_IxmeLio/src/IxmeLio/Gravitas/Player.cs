@@ -233,7 +233,8 @@ namespace IxmeLio.Gravitas
 					if(gamer.PlayerIndex == PlayerIndex)
 					{
 						SignedInGamer = gamer;
-						SignedInGamer.SignedOut += delegate { CheckGamer(); };
+						SignedInGamer.SignedOut -= gamerSignedOut;
+						SignedInGamer.SignedOut += gamerSignedOut;
 						GamerProfile = gamer.GetProfile();
 						
 						Name.Length = 0;
@@ -335,7 +336,9 @@ namespace IxmeLio.Gravitas
 			if(Ship != null)
 			{
 				if(!(Ship.ArenaState == ShipArenaState.ReadyToFire
-				     || Ship.ArenaState == ShipArenaState.ReadyToWarp))
+				     || Ship.ArenaState == ShipArenaState.ReadyToTripleFire
+				     || Ship.ArenaState == ShipArenaState.ReadyToWarp
+				     || Ship.ArenaState == ShipArenaState.ReadyToFireAndWarp))
 				{
 					if(isButtonDown(KeyboardButtons.Left, kb))
 					{
@@ -489,6 +492,15 @@ namespace IxmeLio.Gravitas
 		#endregion
 		public void Dispose()
 		{
+			if(SignedInGamer != null)
+			{
+				SignedInGamer.SignedOut -= gamerSignedOut;
+			}
+		}
+		
+		protected void gamerSignedOut(object sender, EventArgs e)
+		{
+			CheckGamer();
 		}
 		
 		protected static float stickCalibrate(float value)

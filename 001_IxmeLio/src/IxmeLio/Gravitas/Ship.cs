@@ -154,6 +154,8 @@ namespace IxmeLio.Gravitas
                     {
                         this.PoolState = PoolState.Pooled;
                         this.explosion.Reset(Vector2.Zero, 0.0f);
+                        this.shockwaveColor = Color.White;
+                        this.shockwaveWidth = 32;
                         ((GameSprite)this.shockwave).ChangeColor(Color.White);
                         ((GameSprite)this.shockwave).ChangeSize(AimLineSize, AimLineSize);
 

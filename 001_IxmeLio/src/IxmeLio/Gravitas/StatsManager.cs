@@ -120,6 +120,7 @@ namespace IxmeLio.Gravitas
             p1.Name = p.Name.ToString();
 
             FreshData[p] = p1;
+            Players.Add(p);
         }
 
         public void ResetPlayers()
@@ -183,7 +184,7 @@ namespace IxmeLio.Gravitas
                     FreshData[a].VsPlayerKills.SafeIncrement(b.Name.ToString());
                     FreshData[b].VsPlayerDeaths.SafeIncrement(a.Name.ToString());
                 }
-                if(a.FireType==FireType.WarpAndFire)
+                if(a != b && a.FireType==FireType.WarpAndFire)
                     this.FreshData[a].WarpKills++;
 
                 if(killCount==2)
@@ -192,7 +193,8 @@ namespace IxmeLio.Gravitas
                     this.FreshData[a].TripleKills++;
                 if(killCount>3)
                     this.FreshData[a].MultiKills++;
-                this.FreshData[a].Points += killCount;
+                if(a != b)
+                    this.FreshData[a].Points += killCount;
             }
             else if (b != null)
             {
@@ -322,7 +324,7 @@ namespace IxmeLio.Gravitas
             
             // saving data is awesome.
             var xml = new XmlSerializer(typeof(PlayerSaveData));
-            foreach (var saveData in HistoricalData)
+            foreach (var saveData in FreshData)
             {
                 action = delegate(System.IO.Stream stream)
                 {

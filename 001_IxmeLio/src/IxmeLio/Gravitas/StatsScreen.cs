@@ -87,7 +87,7 @@ namespace IxmeLio.Gravitas
         public void Draw(SpriteBatch spriteBatch)
         {
             int e = 0;
-            scrollTotal = 22 + 3 * Data.Count;
+            scrollTotal = 21 + 3 * Data.Count;
             if (Data == GravitasGame.StatsManager.HistoricalData)
                 scrollTotal++;
 

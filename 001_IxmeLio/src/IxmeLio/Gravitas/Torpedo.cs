@@ -211,6 +211,7 @@ namespace IxmeLio.Gravitas
                         {
                             message = planet.CasualtyMessage;
                             kills += message.Value;
+                            message.Value = kills;
                         }
                         else
                         {
