@@ -38,7 +38,7 @@ namespace IxmeLio.Gravitas
             if (currentMessage != null)
             {
 
-                spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HeadingFont, (float)Graphics.HudTitleSafeArea.Center.X, (float)Graphics.HudTitleSafeArea.Center.Y, currentMessage, color, IxmeLio.Xna.Justify.Center);
+                spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HeadingFont, Graphics.HudTitleSafeArea.Center.X, Graphics.HudTitleSafeArea.Center.Y, currentMessage, color, IxmeLio.Xna.Justify.Center);
             }
 
         }

@@ -218,7 +218,7 @@ namespace IxmeLio.Gravitas
       useRandom = false;
       StartingPositionForGravity(out position);
       planet.ChangeType(gravitySourceType);
-      planet.ChangeSize((int)MathHelper.Clamp((float)((rand.Next(100) + 20) * 4 / number), 50f, 90f));
+      planet.ChangeSize((int)MathHelper.Clamp((rand.Next(100) + 20) * 4 / number, 50f, 90f));
       planet.Rotation = (float)(rand.NextDouble() * Math.PI * 2d);
       planet.WorldPosition = position;
       planet.Update(1f);

@@ -109,7 +109,7 @@ namespace IxmeLio.Gravitas
             }
             position.X = 1570f;
             spriteBatch.DrawInt32(screenManager.MenuInfoFont, player.Score, position, player.Color);
-            position.Y += (float)height;
+            position.Y += height;
          }
 
          spriteBatch.TextDrawJustified(screenManager.HeadingFont, 960, 0, Strings.Match_Over, ScreenManager.GalaxiaBrightColor, Justify.Center);

@@ -62,7 +62,7 @@ namespace IxmeLio.Gravitas
 			// background is drawn 4 pixels higher, at 341.
 			area.X = (Graphics.DEV_WIDTH - area.Width) / 2;
 			screenManager.Background.Draw(spriteBatch, area.X, area.Y - 4, area.Width, area.Height, ScreenManager.GalaxiaColor);
-			decor.Y = (int)(startY + 54);
+			decor.Y = startY + 54;
 			// The 4-pixel divider covers X 958 to 961 around the centre column 960. It starts at Y
 			// 444 and is 225 tall, the span of five 45-pixel rows.
 			decor.X = 958;

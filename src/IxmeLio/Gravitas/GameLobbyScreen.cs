@@ -245,34 +245,34 @@ namespace IxmeLio.Gravitas
 					if(player.LobbyReady)
 					{
 						spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-									      (float)(rectangle2.X+rectangle2.Width/2+65),
-									      (float)(rectangle2.Y+rectangle2.Height/2-5),
+									      rectangle2.X+rectangle2.Width/2+65,
+									      rectangle2.Y+rectangle2.Height/2-5,
 						                              player.Name, Color.LightGray, 
 						                              Justify.Center);
 						
 						spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-									      (float)(rectangle2.X+rectangle2.Width/2+65),
-									      (float)(rectangle2.Y+rectangle2.Height/2+5),
+									      rectangle2.X+rectangle2.Width/2+65,
+									      rectangle2.Y+rectangle2.Height/2+5,
 						                              lobbyText[i], Color.LightGray, 
 						                              Justify.Left);
 					}
 					else
 					{
 						spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-									      (float)(rectangle2.X+rectangle2.Width/2+65),
-									      (float)(rectangle2.Y+rectangle2.Height/2-30),
+									      rectangle2.X+rectangle2.Width/2+65,
+									      rectangle2.Y+rectangle2.Height/2-30,
 						                              player.Name, Color.LightGray, 
 						                              Justify.Center);
 						
 						spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-									      (float)(rectangle2.X+rectangle2.Width/2+65),
-									      (float)(rectangle2.Y+rectangle2.Height/2),
+									      rectangle2.X+rectangle2.Width/2+65,
+									      rectangle2.Y+rectangle2.Height/2,
 						                              lobbyText[i], Color.LightGray, 
 						                              Justify.Right);
 						
 						spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-									      (float)(rectangle2.X+rectangle2.Width/2+65),
-									      (float)(rectangle2.Y+rectangle2.Height/2+30),
+									      rectangle2.X+rectangle2.Width/2+65,
+									      rectangle2.Y+rectangle2.Height/2+30,
 						                              Strings._change_color, Color.LightGray,
 						                               Justify.Left);
 					}
@@ -298,8 +298,8 @@ namespace IxmeLio.Gravitas
 						lobbyText[i].Append(Strings.Press_Start_to_join);
 					}
 					spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, 
-							      (float)(rectangle2.X+rectangle2.Width/2+65),
-							      (float)(rectangle2.Y+rectangle2.Height/2),
+							      rectangle2.X+rectangle2.Width/2+65,
+							      rectangle2.Y+rectangle2.Height/2,
 							                  lobbyText[i], Color.LightGray, 
 							                  Justify.Right);
 				}

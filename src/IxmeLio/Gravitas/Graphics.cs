@@ -105,7 +105,7 @@ namespace IxmeLio.Gravitas
 			}
 
 			//What would proposed aspect ratio be
-			float par = (float)width / (float)height;
+			float par = (float)width / height;
 
 			//Force full screen mode to use native aspect ratio only
 			if (fullScreen && par != ratio)
@@ -133,10 +133,10 @@ namespace IxmeLio.Gravitas
 						graphics.ApplyChanges();
 
 						//Work out screen width ratio
-						Scale = ((float)width / (float)DEV_WIDTH);
+						Scale = ((float)width / DEV_WIDTH);
 
 						//Work out screen height ratio
-						ScaleHeight = ((float)height / (float)DEV_HEIGHT) / Scale;
+						ScaleHeight = ((float)height / DEV_HEIGHT) / Scale;
 
 						// FullArea covers the whole back buffer. The scales above give Scale =
 						// 1280/1920 ≈ 0.667 and ScaleHeight = (720/1080)/0.667 = 1 for 1280x720,
@@ -193,10 +193,10 @@ namespace IxmeLio.Gravitas
 					graphics.ApplyChanges();
 
 					//Work out screen width ratio
-					Scale = ((float)width / (float)DEV_WIDTH);
+					Scale = ((float)width / DEV_WIDTH);
 
 					//Work out screen height ratio
-					ScaleHeight = ((float)height / (float)DEV_HEIGHT) / Scale;
+					ScaleHeight = ((float)height / DEV_HEIGHT) / Scale;
 
 					FullArea = new Rectangle(0, 0, width, height);
 

@@ -142,8 +142,8 @@ namespace IxmeLio.Gravitas
                         this.shockwaveColor.A = 0;
                     }
 
-                    ((GameSprite)this.shockwave).ChangeColor(this.shockwaveColor);
-                    ((GameSprite)this.shockwave).ChangeSize(this.shockwaveWidth, this.shockwaveWidth);
+                    this.shockwave.ChangeColor(this.shockwaveColor);
+                    this.shockwave.ChangeSize(this.shockwaveWidth, this.shockwaveWidth);
 
                     this.explosion.Update(elapsed);
 
@@ -156,8 +156,8 @@ namespace IxmeLio.Gravitas
                         this.explosion.Reset(Vector2.Zero, 0.0f);
                         this.shockwaveColor = Color.White;
                         this.shockwaveWidth = 32;
-                        ((GameSprite)this.shockwave).ChangeColor(Color.White);
-                        ((GameSprite)this.shockwave).ChangeSize(AimLineSize, AimLineSize);
+                        this.shockwave.ChangeColor(Color.White);
+                        this.shockwave.ChangeSize(AimLineSize, AimLineSize);
 
                         this.ArenaState = ShipArenaState.Inactive;
 
@@ -318,17 +318,17 @@ namespace IxmeLio.Gravitas
             // Sprites move only when the ship has turned or moved. The glow sits 4 units behind
             // the facing direction and the aim sprite 48 units ahead, and the aim line is marked
             // for rebuilding.
-            if (this.sprite.Rotation != this.Rotation || ((GameSprite)this.sprite).WorldPosition != this.WorldPosition)
+            if (this.sprite.Rotation != this.Rotation || this.sprite.WorldPosition != this.WorldPosition)
             {
                 this.sprite.Rotation = this.Rotation;
                 this.decal.Rotation = this.Rotation;
 
-                ((GameSprite)this.sprite).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.glow).WorldPosition = this.WorldPosition - Vector2.Rotate(Vector2.UnitX * 4, this.Rotation);
-                ((GameSprite)this.decal).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.explosion).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.shockwave).WorldPosition = this.WorldPosition;
-                ((GameSprite)this.aim).WorldPosition = this.WorldPosition + Vector2.Rotate(Vector2.UnitX * AimLineSize * 1.5f, this.Rotation);
+                this.sprite.WorldPosition = this.WorldPosition;
+                this.glow.WorldPosition = this.WorldPosition - Vector2.Rotate(Vector2.UnitX * 4, this.Rotation);
+                this.decal.WorldPosition = this.WorldPosition;
+                this.explosion.WorldPosition = this.WorldPosition;
+                this.shockwave.WorldPosition = this.WorldPosition;
+                this.aim.WorldPosition = this.WorldPosition + Vector2.Rotate(Vector2.UnitX * AimLineSize * 1.5f, this.Rotation);
 
                 this.triggerAimUpdate();
             }
@@ -344,7 +344,7 @@ namespace IxmeLio.Gravitas
             // The aim line is rebuilt here at most once per delay period, unless a turn, move or
             // power change forced it.
             this.aimUpdate(elapsed);
-            ((GameSprite)this.glow).ChangeColor(Color.Black);
+            this.glow.ChangeColor(Color.Black);
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace IxmeLio.Gravitas
             this.Color = color;
             this.ColorLight = colorLight;
 
-            ((GameSprite)this.decal).ChangeColor(color);
+            this.decal.ChangeColor(color);
 
             // Aim-dot alpha falls linearly with index as (32 - index) * 170 / 32, so index 0 gets
             // 170, index 16 gets 85 and index 31 gets 5.
@@ -386,22 +386,22 @@ namespace IxmeLio.Gravitas
 
             this.ChangeColor(player.Color, player.ColorLight);
 
-            ((GameSprite)this.sprite).ChangeSize(this.Radius * 2, this.Radius * 2);
-            ((GameSprite)this.decal).ChangeSize(this.Radius * 2, this.Radius * 2);
-            ((GameSprite)this.glow).ChangeSize(this.Radius * 4, this.Radius * 4);
+            this.sprite.ChangeSize(this.Radius * 2, this.Radius * 2);
+            this.decal.ChangeSize(this.Radius * 2, this.Radius * 2);
+            this.glow.ChangeSize(this.Radius * 4, this.Radius * 4);
 
-            ((GameSprite)this.shockwave).ChangeColor(Color.White);
+            this.shockwave.ChangeColor(Color.White);
 
             if (player is AIPlayer)
             {
                 this.AIControlled = true;
 
-                ((GameSprite)this.sprite).ChangeColor(Color.LightGray);
+                this.sprite.ChangeColor(Color.LightGray);
             }
             else
             {
                 this.AIControlled = false;
-                ((GameSprite)this.sprite).ChangeColor(Color.White);
+                this.sprite.ChangeColor(Color.White);
             }
         }
 
@@ -531,23 +531,23 @@ namespace IxmeLio.Gravitas
                 case ShipArenaState.Inactive:
                     break;
                 case ShipArenaState.Exploding:
-                    ((GameSprite)this.shockwave).Draw(spriteBatch);
-                    ((GameSprite)this.explosion).Draw(spriteBatch);
+                    this.shockwave.Draw(spriteBatch);
+                    this.explosion.Draw(spriteBatch);
                     break;
                 default:
                     // The Menu display doubles the hull and decal to 96 and the glow to 192; these
                     // sizes stay until Init restores them.
                     if (this.ArenaState == ShipArenaState.Menu)
                     {
-                        ((GameSprite)this.glow).ChangeColor(Color.Black);
-                        ((GameSprite)this.glow).ChangeSize(this.Radius * 8, this.Radius * 8);
-                        ((GameSprite)this.sprite).ChangeSize(this.Radius * 4, this.Radius * 4);
-                        ((GameSprite)this.decal).ChangeSize(this.Radius * 4, this.Radius * 4);
+                        this.glow.ChangeColor(Color.Black);
+                        this.glow.ChangeSize(this.Radius * 8, this.Radius * 8);
+                        this.sprite.ChangeSize(this.Radius * 4, this.Radius * 4);
+                        this.decal.ChangeSize(this.Radius * 4, this.Radius * 4);
                     }
 
-                    ((GameSprite)this.glow).Draw(spriteBatch);
-                    ((GameSprite)this.sprite).Draw(spriteBatch);
-                    ((GameSprite)this.decal).Draw(spriteBatch);
+                    this.glow.Draw(spriteBatch);
+                    this.sprite.Draw(spriteBatch);
+                    this.decal.Draw(spriteBatch);
 
                     // Aim dots are drawn only while Aiming with both aim-line settings on. Dot i
                     // uses colour i/2, so the 32 dots fade from alpha 170 to 90.
@@ -556,19 +556,19 @@ namespace IxmeLio.Gravitas
                         && this.arena.ArenaSettings.DrawAimLines)
                         for (int index = 0; index < this.aimBuffer.Length; index++)
                         {
-                            ((GameSprite)this.aim).WorldPosition = this.aimBuffer[index];
+                            this.aim.WorldPosition = this.aimBuffer[index];
 
                             if (Arena.GameArena.HighContrast())
                             {
-                                ((GameSprite)this.aim).ChangeColor(this.aimColors[index / 2]);
-                                ((GameSprite)this.aim).ChangeSize(24, 24);
+                                this.aim.ChangeColor(this.aimColors[index / 2]);
+                                this.aim.ChangeSize(24, 24);
                             }
                             else
                             {
-                                ((GameSprite)this.aim).ChangeColor(this.aimColors[index / 2]);
-                                ((GameSprite)this.aim).ChangeSize(20, 20);
+                                this.aim.ChangeColor(this.aimColors[index / 2]);
+                                this.aim.ChangeSize(20, 20);
                             }
-                            ((GameSprite)this.aim).Draw(spriteBatch);
+                            this.aim.Draw(spriteBatch);
 
                             // A zero X marks the end of valid points, so drawing stops after the
                             // first dot when the path has been invalidated.
@@ -587,12 +587,12 @@ namespace IxmeLio.Gravitas
         /// </summary>
         public void Load()
         {
-            ((GameSprite)this.sprite).Load();
-            ((GameSprite)this.glow).Load();
-            ((GameSprite)this.decal).Load();
-            ((GameSprite)this.explosion).Load();
-            ((GameSprite)this.aim).Load();
-            ((GameSprite)this.shockwave).Load();
+            this.sprite.Load();
+            this.glow.Load();
+            this.decal.Load();
+            this.explosion.Load();
+            this.aim.Load();
+            this.shockwave.Load();
         }
     }
 }

@@ -138,7 +138,7 @@ namespace IxmeLio.Gravitas
 					break;
 				}
 
-				float distancemetric = (float)Math.Abs(s.WorldPosition.X - location.X) + (float)Math.Abs(s.WorldPosition.Y - location.Y);
+				float distancemetric = Math.Abs(s.WorldPosition.X - location.X) + Math.Abs(s.WorldPosition.Y - location.Y);
 
 				//Smaller distance means smaller attenuation
 				attenuation += 400 / distancemetric;

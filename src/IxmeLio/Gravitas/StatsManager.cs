@@ -58,7 +58,7 @@ namespace IxmeLio.Gravitas
             {
                 return 0f;
             }
-            return (float)this.TotalKills / (float)this.TotalDeaths;
+            return (float)this.TotalKills / this.TotalDeaths;
         }
 
         public float VsAIKillDeathRatio()
@@ -67,7 +67,7 @@ namespace IxmeLio.Gravitas
             {
                 return 0f;
             }
-            return (float)this.VsAIKills / (float)this.VsAIDeaths;
+            return (float)this.VsAIKills / this.VsAIDeaths;
         }
 
         public float VsPlayerKillDeathRatio(string name)
@@ -81,7 +81,7 @@ namespace IxmeLio.Gravitas
             if (this.VsPlayerDeaths[name] == 0)
                 return 0f;
 
-            return (float)this.VsPlayerKills[name] / (float)this.VsPlayerDeaths[name];
+            return (float)this.VsPlayerKills[name] / this.VsPlayerDeaths[name];
         }
 
         public float MillionsKilled;

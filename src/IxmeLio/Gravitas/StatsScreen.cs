@@ -518,7 +518,7 @@ namespace IxmeLio.Gravitas
 
         protected void decimalString(StringBuilder sb, int numerator, int denominator)
         {
-            float f = (float)numerator / (float)denominator;
+            float f = (float)numerator / denominator;
             sb.Length = 0;
             if (f == 0)
                 sb.Concat(0);
