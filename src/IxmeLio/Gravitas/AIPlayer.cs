@@ -211,12 +211,12 @@ namespace IxmeLio.Gravitas
             {
                if (Ship.ArenaState == ShipArenaState.Aiming)
                {
-                  if (WarpCount < 2 || currentResult == ShotResult.HitDrone || currentResult == ShotResult.HitShip)
+                  if (WarpCount < Ship.NormalWarp || currentResult == ShotResult.HitDrone || currentResult == ShotResult.HitShip)
                   {
                      Ship.ArenaState = ShipArenaState.ReadyToFire;
                      time = 0f;
                   }
-                  else if (WarpCount < 4)
+                  else if (WarpCount < Ship.FireAndWarp)
                   {
                      Ship.ArenaState = ShipArenaState.ReadyToWarp;
                      time = 0f;
@@ -248,13 +248,13 @@ namespace IxmeLio.Gravitas
             {
                if (currentResult == ShotResult.HitShip && Arena.GameArena.GameMode == GameMode.Battle)
                {
-                  if (WarpCount >= 4 && (rand.Next(15) + WarpCount - 4) > 7)
+                  if (WarpCount >= Ship.FireAndWarp && (rand.Next(15) + WarpCount - Ship.FireAndWarp) > 7)
                   {
                      Ship.ArenaState = ShipArenaState.ReadyToFireAndWarp;
                      time = 0f;
                      ArenaStatic.CheckReadyToFire();
                   }
-                  else if (WarpCount >= 3 && (rand.Next(10) + WarpCount - 3) > 6)
+                  else if (WarpCount >= Ship.TripleFire && (rand.Next(10) + WarpCount - Ship.TripleFire) > 6)
                   {
                      Ship.ArenaState = ShipArenaState.ReadyToTripleFire;
                      time = 0f;

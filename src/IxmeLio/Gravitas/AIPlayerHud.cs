@@ -87,13 +87,13 @@ namespace IxmeLio.Gravitas
 
             //Draw the shield rects
             Rectangle shieldRect = Rectangle.Empty;
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < Ship.MaxWarp; i++)
             {
                 shieldRect.Width = 8;
                 shieldRect.Height = 12;
                 // Slots are 10 px apart: i = 0 starts at rect.X + 54, and i = 7 ends 8 px inside
                 // the right edge.
-                shieldRect.X = rect.X + rect.Width - 4 - 2 - 10 * (8 - i);
+                shieldRect.X = rect.X + rect.Width - 4 - 2 - 10 * (Ship.MaxWarp - i);
                 shieldRect.Y = rect.Y + 4 + 4;
 
                 spriteBatch.Draw(GravitasGame.ScreenManager.Flat, shieldRect, player.Ship.Color);

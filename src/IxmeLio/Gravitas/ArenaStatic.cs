@@ -129,7 +129,7 @@ namespace IxmeLio.Gravitas
         player.Score = 0;
         player.ButtonDown = true;
         Players.Add(player);
-        player.WarpCount = 3;
+        player.WarpCount = Ship.StartWarp;
       }
       GravitasGame.StatsManager.CheckLoadAllPlayers();
       CreateAIPlayers(MatchSettings.AIPlayers, position);
@@ -177,7 +177,7 @@ namespace IxmeLio.Gravitas
         var player = GravitasGame.ObjectManager.AIPlayers.Get();
         addAIPlayer(player, position);
         player.Init(0, i, count);
-        player.WarpCount = 3;
+        player.WarpCount = Ship.StartWarp;
       }
     }
     protected static void addAIPlayer(AIPlayer player, Vector2 position)
@@ -602,7 +602,7 @@ namespace IxmeLio.Gravitas
           {
             ships.Items[i].PendingActions |= ShipActions.Fire;
             fireTorps = true;
-            if (ships.Items[i].Owner.WarpCount < 8)
+            if (ships.Items[i].Owner.WarpCount < Ship.MaxWarp)
             {
               ships.Items[i].Owner.WarpCount += 1;
             }
@@ -611,13 +611,13 @@ namespace IxmeLio.Gravitas
           {
             ships.Items[i].PendingActions |= ShipActions.TripleFire;
             fireTorps = true;
-            ships.Items[i].Owner.WarpCount -= 3;
+            ships.Items[i].Owner.WarpCount -= Ship.TripleFire;
           }
           else if (ships.Items[i].ArenaState == ShipArenaState.ReadyToWarp)
           {
             ships.Items[i].PendingActions |= ShipActions.Warp;
             warping = true;
-            ships.Items[i].Owner.WarpCount -= 2;
+            ships.Items[i].Owner.WarpCount -= Ship.NormalWarp;
           }
           else if (ships.Items[i].ArenaState == ShipArenaState.ReadyToFireAndWarp)
           {
@@ -625,7 +625,7 @@ namespace IxmeLio.Gravitas
             warping = true;
             ships.Items[i].PendingActions |= ShipActions.Fire;
             fireTorps = true;
-            ships.Items[i].Owner.WarpCount -= 4;
+            ships.Items[i].Owner.WarpCount -= Ship.FireAndWarp;
           }
         }
       }

@@ -396,7 +396,7 @@ namespace IxmeLio.Gravitas
 											ArenaStatic.CheckReadyToFire();
 										}
 										
-										if(WarpCount >= 2)
+										if(WarpCount >= Ship.NormalWarp)
 										{	
 											if(isButtonDown(KeyboardButtons.SecondaryFire, kb)
 											   || gp.IsButtonDown(Buttons.B))
@@ -406,7 +406,7 @@ namespace IxmeLio.Gravitas
 											}
 										}
 										
-										if(WarpCount >= 4)
+										if(WarpCount >= Ship.FireAndWarp)
 										{	
 											if(isButtonDown(KeyboardButtons.TertiaryFire, kb)
 										   		|| gp.IsButtonDown(Buttons.X))
@@ -416,7 +416,7 @@ namespace IxmeLio.Gravitas
 											}
 										}
 										
-										if(WarpCount >= 3)
+										if(WarpCount >= Ship.TripleFire)
 										{
 											if(isButtonDown(KeyboardButtons.QuatenaryFire, kb)
 											   || gp.IsButtonDown(Buttons.Y))

@@ -116,7 +116,7 @@ namespace IxmeLio.Gravitas {
                     Hints = 1;
 
                     // Fire and warp (Available from 4)
-                    if (p.WarpCount >= 4) {
+                    if (p.WarpCount >= Ship.FireAndWarp) {
                         if (PlayerHud.HudWidth == HudWidthFull)
                             HintStrings[Hints] = Strings.Fire_and_Warp;
                         else HintStrings[Hints] = Strings.Fire_Warp;
@@ -129,7 +129,7 @@ namespace IxmeLio.Gravitas {
                     }
 
                     // Warp (Available from 2)
-                    if (p.WarpCount >= 2) {
+                    if (p.WarpCount >= Ship.NormalWarp) {
                         HintStrings[Hints] = Strings.Warp;
                         if (p.IsKeyboard && p.KeyboardIndex == 0)
                             HintGraphics[Hints] = GravitasGame.ScreenManager.ButtonGraphicKeyE;
@@ -140,7 +140,7 @@ namespace IxmeLio.Gravitas {
                     }
 
                     // Multi-shot (Available from 3)
-                    if (p.WarpCount >= 3) {
+                    if (p.WarpCount >= Ship.TripleFire) {
                         HintStrings[Hints] = Strings.Triple_Shot;
                         if (p.IsKeyboard && p.KeyboardIndex == 0)
                             HintGraphics[Hints] = GravitasGame.ScreenManager.ButtonGraphicKeyZ;
@@ -513,7 +513,7 @@ namespace IxmeLio.Gravitas {
                     this.player.Color);
             
             // Warp indicators
-            for (int i = 0; i < 8; i++) {
+            for (int i = 0; i < Ship.MaxWarp; i++) {
                 power = new Rectangle(
                     rect.X + HudDetails.Margin + 2 + (HudDetails.SingleWarpSize + 2)*i,
                     this.hud.PowerBarPower.Y,
