@@ -43,7 +43,7 @@ namespace IxmeLio.Gravitas
             spriteBatch.TextDrawJustified(this.screenManager.MenuInfoFont, 960f, y, Strings._about_8, Color.LightGray, Justify.Center);
             y += 110;
             spriteBatch.TextDrawJustified(this.screenManager.MenuInfoFont, 960f, y, Strings._about_9, Color.LightGray, Justify.Center);
-            this.screenManager.MenuItemDraw(spriteBatch, MenuItem.AboutScreenBack, 1030);
+            this.screenManager.MenuItemDraw(spriteBatch, MenuItem.AboutScreenBack, ScreenManager.MenuBottom);
             spriteBatch.End();
         }
     }

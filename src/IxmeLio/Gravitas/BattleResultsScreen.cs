@@ -116,11 +116,11 @@ namespace IxmeLio.Gravitas
 
          if (StatsScreen.StatsAvailable(GravitasGame.StatsManager.FreshData))
          {
-            screenManager.MenuItemDraw(spriteBatch, MenuItem.BattleResultsScreenStats, 1030);
+            screenManager.MenuItemDraw(spriteBatch, MenuItem.BattleResultsScreenStats, ScreenManager.MenuBottom);
          }
          else
          {
-            screenManager.MenuItemDraw(spriteBatch, MenuItem.BattleResultsScreenTitle, 1030);
+            screenManager.MenuItemDraw(spriteBatch, MenuItem.BattleResultsScreenTitle, ScreenManager.MenuBottom);
          }
 
          spriteBatch.End();

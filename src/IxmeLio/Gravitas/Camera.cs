@@ -60,8 +60,8 @@ namespace IxmeLio.Gravitas
       }
       public static void SetOrtho(Vector2 center, float zoom)
       {
-         float width = 1920.0f / zoom;
-         float height = 1080.0f / zoom;
+         float width = Graphics.DEV_WIDTH / zoom;
+         float height = Graphics.DEV_HEIGHT / zoom;
 
          Center.X = center.X;
          Center.Y = center.Y;

@@ -87,11 +87,11 @@ namespace IxmeLio.Gravitas
 			spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, (Graphics.DEV_WIDTH / 2) - 22, startY, Strings._gamepad_controls_5_left, Color.LightGray, Justify.Right);
 			spriteBatch.TextDrawJustified(screenManager.MenuInfoFont, (Graphics.DEV_WIDTH / 2) + 22, startY, Strings._gamepad_controls_5_right, Color.LightGray, Justify.Left);
 
-			// The heading is drawn last, centred at X 960 (DEV_WIDTH shifted right by one) at the
-			// top of the design space.
-			spriteBatch.TextDrawJustified(screenManager.HeadingFont, Graphics.DEV_WIDTH >> 1, 0, Strings.Controls, ScreenManager.GalaxiaBrightColor, Justify.HorizontalCenter);
+			// The heading is drawn last, centred at X 960 (half of DEV_WIDTH) at the top of the
+			// design space.
+			spriteBatch.TextDrawJustified(screenManager.HeadingFont, Graphics.DEV_WIDTH / 2, 0, Strings.Controls, ScreenManager.GalaxiaBrightColor, Justify.HorizontalCenter);
 
-			screenManager.MenuItemDraw(spriteBatch, MenuItem.ControlsScreenBack, 1030);
+			screenManager.MenuItemDraw(spriteBatch, MenuItem.ControlsScreenBack, ScreenManager.MenuBottom);
 			// End closes the batch opened by SpriteBatchBeginMenu at the start of Draw.
 			spriteBatch.End();
 		}//Draw

@@ -177,7 +177,7 @@ namespace IxmeLio.Gravitas
 			
 			Rectangle rectangle = Rectangle.Empty;
 			Rectangle rectangle2 = Rectangle.Empty;
-			rectangle.Width = (1920 - margin*4 - padding*2) / 2;
+			rectangle.Width = (Graphics.DEV_WIDTH - margin*4 - padding*2) / 2;
 			rectangle.Height = height;
 			rectangle.X = margin + padding;
 			rectangle.Y = margin + padding + /* Adjust for Heading */ 180;

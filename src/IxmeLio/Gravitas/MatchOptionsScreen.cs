@@ -230,7 +230,7 @@ namespace IxmeLio.Gravitas
             {
                 spriteBatch.TextDrawJustified(this.screenManager.MenuInfoFont, 960f, y, Strings._trial_match_options, ScreenManager.GalaxiaBrightColor, Justify.Center);
             }
-            this.screenManager.MenuItemDraw(spriteBatch, MenuItem.MatchOptionsScreenStart, 1030);
+            this.screenManager.MenuItemDraw(spriteBatch, MenuItem.MatchOptionsScreenStart, ScreenManager.MenuBottom);
             spriteBatch.End();
         }
 
@@ -240,7 +240,7 @@ namespace IxmeLio.Gravitas
             rect.Y = y - 15;
             rect.Height = 90;
             rect.X = 90;
-            rect.Width = 1920 - rect.X * 2;
+            rect.Width = Graphics.DEV_WIDTH - rect.X * 2;
             var disabled = GravitasGame.Instance.IsTrialMode() && (item == MenuItem.MatchOptionRoundLimit || item == MenuItem.MatchOptionTimeLimit || item == MenuItem.MatchOptionScoreLimit || item == MenuItem.MatchOptionShotTimeLimit);
             bool rowSelected;
             Color textColor;

@@ -29,8 +29,8 @@ namespace IxmeLio.Gravitas
          Rectangle rect = Rectangle.Empty; 
          rect.Width = 800;
          rect.Height = 500;
-         rect.X = (1920 - rect.Width) / 2;
-         rect.Y = (1080 - rect.Height) / 2;
+         rect.X = (Graphics.DEV_WIDTH - rect.Width) / 2;
+         rect.Y = (Graphics.DEV_HEIGHT - rect.Height) / 2;
 
          screenManager.SpriteBatchBeginMenu(spriteBatch);
          

@@ -31,8 +31,8 @@ namespace IxmeLio.Gravitas
             Rectangle r = Rectangle.Empty;
             r.Width = 1200;
             r.Height = 800;
-            r.X = (1920 - r.Width) / 2;
-            r.Y = (1080 - r.Height) / 2;
+            r.X = (Graphics.DEV_WIDTH - r.Width) / 2;
+            r.Y = (Graphics.DEV_HEIGHT - r.Height) / 2;
 
             screenManager.SpriteBatchBeginMenu(spriteBatch);
             screenManager.Background.Draw(spriteBatch, r.X, r.Y, r.Width, r.Height, ScreenManager.GalaxiaColor);

@@ -305,8 +305,8 @@ namespace IxmeLio.Gravitas
         public void DrawMatrixCalculate()
         {
             Rectangle r = Graphics.TitleSafeArea;
-            const float virtualWidth = 1920f;
-            const float virtualHeight = 1080f;
+            const float virtualWidth = Graphics.DEV_WIDTH;
+            const float virtualHeight = Graphics.DEV_HEIGHT;
             float aspectX = r.Width / virtualWidth;
             float aspectY = r.Height / virtualHeight;
             Matrix virtualOffset;
@@ -400,46 +400,46 @@ namespace IxmeLio.Gravitas
             switch (item)
             {
                 case MenuItem.TitleScreenBattleMode:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Battle_Mode, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Battle_Mode, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenTrainingMode:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Training_Mode, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Training_Mode, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenStats:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Stats, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Stats, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenAbout:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.About, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.About, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenControls:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Controls, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Controls, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenTutorial:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Tutorial, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Tutorial, c, Justify.Center);
                     break;
                 case MenuItem.AboutScreenBack:
                 case MenuItem.ControlsScreenBack:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Back, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Back, c, Justify.Center);
                     break;
                 case MenuItem.TitleScreenExit:
                 case MenuItem.PauseMenuExit:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Exit, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Exit, c, Justify.Center);
                     break;
                 case MenuItem.MatchOptionsScreenStart:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Start_Match, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Start_Match, c, Justify.Center);
                     break;
                 case MenuItem.PurchaseScreenContinue:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Continue, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Continue, c, Justify.Center);
                     break;
                 case MenuItem.PurchaseScreenBuy:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Buy_Now, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Buy_Now, c, Justify.Center);
                     break;
                 case MenuItem.BattleResultsScreenStats:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Stats, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Stats, c, Justify.Center);
                     break;
                 case MenuItem.BattleResultsScreenTitle:
                 case MenuItem.StatsScreenTitle:
-                    spriteBatch.TextDrawJustified(MenuInfoFont, 1920 / 2, y, Strings.Title_Screen, c, Justify.Center);
+                    spriteBatch.TextDrawJustified(MenuInfoFont, Graphics.DEV_WIDTH / 2, y, Strings.Title_Screen, c, Justify.Center);
                     break;
                 default:
                     break;

@@ -43,19 +43,19 @@ namespace IxmeLio.Gravitas
 		public void DrawBottomText(SpriteBatch spriteBatch, params string[] text)
 		{
 			for (int i = text.Length - 1, j = 0; i >= 0; i--, j++)
-				spriteBatch.TextDrawJustified(bottomTextFont, 960f, 1030 - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
+				spriteBatch.TextDrawJustified(bottomTextFont, 960f, ScreenManager.MenuBottom - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
 		}
 
 		public void DrawBottomLeftText(SpriteBatch spriteBatch, params string[] text)
 		{
 			for (int i = text.Length - 1, j = 0; i >= 0; i--, j++)
-				spriteBatch.TextDrawJustified(bottomTextFont, 640f, 1030 - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
+				spriteBatch.TextDrawJustified(bottomTextFont, 640f, ScreenManager.MenuBottom - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
 		}
 
 		public void DrawBottomRightText(SpriteBatch spriteBatch, params string[] text)
 		{
 			for (int i = text.Length - 1, j = 0; i >= 0; i--, j++)
-				spriteBatch.TextDrawJustified(bottomTextFont, 1280f, 1030 - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
+				spriteBatch.TextDrawJustified(bottomTextFont, 1280f, ScreenManager.MenuBottom - bottomTextLineHeight * j, text[i], bottomTextColor, Justify.Center);
 		}
 		
 		public void DrawParagraphText(SpriteBatch spriteBatch, StringBuilder text)

@@ -97,7 +97,7 @@ namespace IxmeLio.Gravitas
 
             int n = Data.Count;
             int lineHeight = 60;
-            int columnWidth = (1920 - 2 * 50) / (n + 1);
+            int columnWidth = (Graphics.DEV_WIDTH - 2 * 50) / (n + 1);
 
             position.Y = 180;
             position.X = 50;
@@ -477,7 +477,7 @@ namespace IxmeLio.Gravitas
 
             spriteBatch.Draw(CommonTextures.Flat(GravitasGame.Instance), new Rectangle(50 + 40, (int)(180 + lineHeight * 12.5f - 18), 1830, 2), ScreenManager.GalaxiaColor);
 
-            screenManager.MenuItemDraw(spriteBatch, MenuItem.StatsScreenTitle, 1080 - 50);
+            screenManager.MenuItemDraw(spriteBatch, MenuItem.StatsScreenTitle, Graphics.DEV_HEIGHT - 50);
             spriteBatch.End();
         }
 

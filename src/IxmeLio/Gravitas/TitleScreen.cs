@@ -136,19 +136,19 @@ namespace IxmeLio.Gravitas
             spriteBatch.Draw(this.logo, new Rectangle(320, 0, 1280, 320), Color.White);
 
             screenManager.MenuItemDraw(spriteBatch, MenuItem.TitleScreenBattleMode, top);
-            top += 105;
+            top += ScreenManager.MenuStepHeight;
 
             if(StatsScreen.StatsAvailable(GravitasGame.StatsManager.HistoricalData))
             { 
                 screenManager.MenuItemDraw(spriteBatch, MenuItem.TitleScreenStats, top);
-                top += 105;
+                top += ScreenManager.MenuStepHeight;
             }
 
             screenManager.MenuItemDraw(spriteBatch, MenuItem.TitleScreenTutorial, top);
-            top += 105;
+            top += ScreenManager.MenuStepHeight;
 
             screenManager.MenuItemDraw(spriteBatch, MenuItem.TitleScreenAbout, top);
-            top += 105;
+            top += ScreenManager.MenuStepHeight;
 
             screenManager.MenuItemDraw(spriteBatch, MenuItem.TitleScreenExit, top);
 

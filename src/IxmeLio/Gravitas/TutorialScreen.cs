@@ -23,7 +23,7 @@ namespace IxmeLio.Gravitas
 		
 		protected StringBuilder paragraph = new StringBuilder(1024);
 		
-		protected static readonly Rectangle paragraphRect = XnaExtensions.CenteredRectangle(1920, 1080, 1280, 720);
+		protected static readonly Rectangle paragraphRect = XnaExtensions.CenteredRectangle(Graphics.DEV_WIDTH, Graphics.DEV_HEIGHT, 1280, 720);
 		protected static Vector2 zero = Vector2.Zero;
 		
 		public TutorialScreen(ScreenManager screenManager)
