@@ -782,14 +782,14 @@ namespace IxmeLio.Gravitas
     {
       if (hud.Lines > 0)
       {
-        GravitasGame.ScreenManager.BackgroundSmall.Draw(spriteBatch, hud.StartX - 100, hud.StartY, 200, hud.Height, ScreenManager.GalaxiaBrightColor);
+        GravitasGame.ScreenManager.BackgroundSmall.Draw(spriteBatch, hud.StartX - HudDimensions.HalfBackgroundWidth, hud.StartY, 2 * HudDimensions.HalfBackgroundWidth, hud.Height, ScreenManager.GalaxiaBrightColor);
         int y = hud.StartY + 8;
         if (MatchSettings.RoundLimit > 0)
         {
           sb.Length = 0;
           sb.ConcatFormat(Strings.Round_n_of_m, RoundsPlayed + 1, MatchSettings.RoundLimit);
           spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HudFont, hud.StartX, y, sb, Color.White, Justify.Left);
-          y += 20;
+          y += HudDimensions.LineHeight;
         }
         if (MatchSettings.TimeLimit > 0)
         {
@@ -801,7 +801,7 @@ namespace IxmeLio.Gravitas
           sb.Length = 0;
           sb.ConcatFormat(Strings._timespan_minutes_seconds, seconds / 60, seconds % 60);
           spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HudFont, hud.StartX, y, sb, Color.White, Justify.Left);
-          y += 20;
+          y += HudDimensions.LineHeight;
         }
         if (MatchSettings.ShotTimeLimit > 0)
         {
@@ -821,14 +821,14 @@ namespace IxmeLio.Gravitas
           sb.Length = 0;
           sb.ConcatFormat(Strings._shot_time, seconds / 100, seconds % 100);
           spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HudFont, hud.StartX, y, sb, Color.White, Justify.Left);
-          y += 20;
+          y += HudDimensions.LineHeight;
         }
         if (MatchSettings.ScoreLimit > 0)
         {
           sb.Length = 0;
           sb.ConcatFormat(Strings._first_to_x_points, MatchSettings.ScoreLimit);
           spriteBatch.TextDrawJustified(GravitasGame.ScreenManager.HudFont, hud.StartX, y, sb, Color.White, Justify.Left);
-          y += 20;
+          y += HudDimensions.LineHeight;
         }
       }
     }

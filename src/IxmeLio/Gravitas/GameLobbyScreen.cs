@@ -197,7 +197,7 @@ namespace IxmeLio.Gravitas
 					color = Color.Gray;
 				}
 				
-				keyboard = i >= 4;
+				keyboard = i >= keyboardPlayerIndex;
 				
 				rectangle2 = rectangle;
 				rectangle2.X += border;
@@ -226,7 +226,7 @@ namespace IxmeLio.Gravitas
 					{
 						if(keyboard)
 						{
-							switch(i - 4)
+							switch(i - keyboardPlayerIndex)
 							{
 								case 0:
 									lobbyText[i].Append(Strings.Press_Space_when_ready);
@@ -283,7 +283,7 @@ namespace IxmeLio.Gravitas
 					
 					if(keyboard)
 					{
-						switch(i - 4)
+						switch(i - keyboardPlayerIndex)
 						{
 							case 0:
 								lobbyText[i].Append(Strings.Press_1_to_join);
@@ -328,7 +328,7 @@ namespace IxmeLio.Gravitas
 				{
 					return p.InGame;
 				}
-				else if(playerIndex < 4 && p.PlayerIndex == playerIndices[playerIndex] && !p.IsKeyboard)
+				else if(playerIndex < localPlayers && p.PlayerIndex == playerIndices[playerIndex] && !p.IsKeyboard)
 				{
 					return p.InGame;
 				}
@@ -348,7 +348,7 @@ namespace IxmeLio.Gravitas
 					}
 					return p;
 				}
-				else if(playerIndex < 4 && p.PlayerIndex == playerIndices[playerIndex])
+				else if(playerIndex < localPlayers && p.PlayerIndex == playerIndices[playerIndex])
 				{
 					return p;
 				}
