@@ -86,7 +86,7 @@ namespace IxmeLio.Gravitas
       Arena.GameArena.State = ArenaState.Aiming;
       Arena.GameArena.UpdateTitleSafeBounds();
     }
-    protected static void player()
+    protected static void pause()
     {
       if (Arena.GameArena.State != ArenaState.Firing)
       {

@@ -91,8 +91,7 @@ namespace IxmeLio.Gravitas
 
          Vector2 position = Vector2.Zero;
 
-         int width = players.Count;
-         int height = (int)(580f / width);
+         int rowHeight = (int)(580f / players.Count);
 
          position.Y = 290f;
 
@@ -109,7 +108,7 @@ namespace IxmeLio.Gravitas
             }
             position.X = 1570f;
             spriteBatch.DrawInt32(screenManager.MenuInfoFont, player.Score, position, player.Color);
-            position.Y += height;
+            position.Y += rowHeight;
          }
 
          spriteBatch.TextDrawJustified(screenManager.HeadingFont, 960, 0, Strings.Match_Over, ScreenManager.GalaxiaBrightColor, Justify.Center);

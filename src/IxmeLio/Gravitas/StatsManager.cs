@@ -114,12 +114,10 @@ namespace IxmeLio.Gravitas
         public void AddPlayer(IGravitasPlayer player)
         {
             var p = player as Player;
-            PlayerSaveData p1;
+            PlayerSaveData data = new PlayerSaveData();
+            data.Name = p.Name.ToString();
 
-            p1 = new PlayerSaveData();
-            p1.Name = p.Name.ToString();
-
-            FreshData[p] = p1;
+            FreshData[p] = data;
             Players.Add(p);
         }
 
@@ -268,11 +266,11 @@ namespace IxmeLio.Gravitas
             if (!Arena.GameArena.ArenaSettings.RecordStats)
                 return;
 
-            Player xsurvivor = survivor as Player;
-            if (xsurvivor != null && xsurvivor.SignedIn)
+            Player survivingPlayer = survivor as Player;
+            if (survivingPlayer != null && survivingPlayer.SignedIn)
             {
-                this.FreshData[xsurvivor].Survivals++;
-                this.FreshData[xsurvivor].Points++;
+                this.FreshData[survivingPlayer].Survivals++;
+                this.FreshData[survivingPlayer].Points++;
             }
             foreach (Player x in this.Players)
             {
@@ -314,8 +312,7 @@ namespace IxmeLio.Gravitas
             if (!Arena.GameArena.ArenaSettings.RecordStats)
                 return;
 
-            Action a = saveData;
-            Pending.Enqueue(a);
+            Pending.Enqueue(saveData);
         }
 
         void saveData()
@@ -324,14 +321,14 @@ namespace IxmeLio.Gravitas
             
             // saving data is awesome.
             var xml = new XmlSerializer(typeof(PlayerSaveData));
-            foreach (var saveData in FreshData)
+            foreach (var playerData in FreshData)
             {
                 action = delegate(System.IO.Stream stream)
                 {
-                    xml.Serialize(stream, saveData.Value);
+                    xml.Serialize(stream, playerData.Value);
                 };
 
-                GravitasGame.SharedSave.Save("Gravitas", saveData.Key.Name.ToString(), action);
+                GravitasGame.SharedSave.Save("Gravitas", playerData.Key.Name.ToString(), action);
             }
 
             this.CurrentAction = null;
