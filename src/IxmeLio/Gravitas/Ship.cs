@@ -115,7 +115,7 @@ namespace IxmeLio.Gravitas
 
             this.explosion = new AnimatedGameSprite(GravitasGame.Instance, "explosion64", 256, 256, 1.0f, 0);
 
-            this.shockwave = new RotatableGameSprite(GravitasGame.Instance, "atmospherering", AimLineSize, AimLineSize);
+            this.shockwave = new RotatableGameSprite(GravitasGame.Instance, "atmospherering", this.shockwaveWidth, this.shockwaveWidth);
 
             this.aim = new RotatableGameSprite(GravitasGame.Instance, "torpedogrey64", 12, 12);
 
@@ -157,7 +157,7 @@ namespace IxmeLio.Gravitas
                         this.shockwaveColor = Color.White;
                         this.shockwaveWidth = 32;
                         this.shockwave.ChangeColor(Color.White);
-                        this.shockwave.ChangeSize(AimLineSize, AimLineSize);
+                        this.shockwave.ChangeSize(this.shockwaveWidth, this.shockwaveWidth);
 
                         this.ArenaState = ShipArenaState.Inactive;
 
