@@ -1,5 +1,5 @@
 /*
- * Battle and AI jobs. Battle.Start joins keyboard players through the lobby and starts the match as
+ * Battle and AI play. Battle.Start joins keyboard players through the lobby and starts the match as
  * the match options screen does; tests then lay out ships and planets where they need them.
  */
 namespace IxmeLio.Gravitas.Tests

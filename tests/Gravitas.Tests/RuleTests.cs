@@ -1,5 +1,5 @@
 /*
- * Rules the jobs rest on: pooled torpedoes, ships and drones coming back for later turns, the
+ * Rules the game rests on: pooled torpedoes, ships and drones coming back for later turns, the
  * predicted path, the torpedo's hit tests and the stats ratios.
  */
 namespace IxmeLio.Gravitas.Tests
