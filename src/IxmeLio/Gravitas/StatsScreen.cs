@@ -477,7 +477,7 @@ namespace IxmeLio.Gravitas
 
             spriteBatch.Draw(CommonTextures.Flat(GravitasGame.Instance), new Rectangle(50 + 40, (int)(180 + lineHeight * 12.5f - 18), 1830, 2), ScreenManager.GalaxiaColor);
 
-            screenManager.MenuItemDraw(spriteBatch, MenuItem.StatsScreenTitle, Graphics.DEV_HEIGHT - 50);
+            screenManager.MenuItemDraw(spriteBatch, MenuItem.StatsScreenTitle, ScreenManager.MenuBottom);
             spriteBatch.End();
         }
 
